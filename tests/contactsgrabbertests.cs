@@ -52,6 +52,14 @@ namespace tests
         }
 
         [Fact]
+        public void EoliiReturnsTheAddressBookOrTheInvalidEntry()
+        {
+            contactsgrabber grabber = new contactsgrabber();
+            Assert.Equal(Expected, grabber.GetContacts_eolii("meera@eolii.com", webmailfixture.Password).Select(c => c.name + " <" + c.email + ">"));
+            Assert.Equal(Invalid, grabber.GetContacts_eolii("meera", "a&b+c").Select(c => c.name + " <" + c.email + ">"));
+        }
+
+        [Fact]
         public void HelperReadsCookieHeadersAndCsv()
         {
             Cookie[] cookies = helper.GetAllCookiesFromHeader("sid=1; expires=Sat, 19 Dec 2026 10:00:00 GMT; path=/a; domain=.site.com, lang=us", "mail.site.com").Cast<Cookie>().ToArray();

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using garvivo;
 
 namespace grab
@@ -7,14 +8,18 @@ namespace grab
     {
         static int Main(string[] args)
         {
-            if (args.Length != 3 || args[0] != "indiainfo")
+            if (args.Length != 3 || (args[0] != "indiainfo" && args[0] != "eolii"))
             {
-                Console.Error.WriteLine("usage: grab.exe indiainfo USER PASSWORD");
+                Console.Error.WriteLine("usage: grab.exe indiainfo|eolii USER PASSWORD");
                 return 2;
             }
-            foreach (var contact in new contactsgrabber().GetContacts_indiainfo(args[1], args[2]))
+            contactsgrabber grabber = new contactsgrabber();
+            var contacts = args[0] == "indiainfo"
+                ? grabber.GetContacts_indiainfo(args[1], args[2]).Select(contact => contact.name + " <" + contact.email + ">")
+                : grabber.GetContacts_eolii(args[1], args[2]).Select(contact => contact.name + " <" + contact.email + ">");
+            foreach (string contact in contacts)
             {
-                Console.WriteLine(contact.name + " <" + contact.email + ">");
+                Console.WriteLine(contact);
             }
             return 0;
         }
