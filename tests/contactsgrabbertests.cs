@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using garvivo;
 using renvilin;
 using Xunit;
@@ -23,12 +26,18 @@ namespace tests
                 site + "\tmeera\t" + Password + "\tDesai, Kavita\tkavita@example.org",
                 site + "\tmeera\t" + Password + "\tSunil \"Sunny\" Nair\tsunny@example.net",
             }));
+            int port = FreePort();
+            server = webmail.server.Start(port, accountsFile);
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + port);
+        }
+
+        public static int FreePort()
+        {
             TcpListener free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
             int port = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
-            server = webmail.server.Start(port, accountsFile);
-            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + port);
+            return port;
         }
 
         public void Dispose()
@@ -43,12 +52,44 @@ namespace tests
         static readonly string[] Expected = { "Anil Mehta <anil@example.com>", "Desai, Kavita <kavita@example.org>", "Sunil \"Sunny\" Nair <sunny@example.net>" };
         static readonly string[] Invalid = { "Invalid username & password <Invalid username & password>" };
 
+        //runs grab against a site whose every page is a plain notice, with no sign-in form and no address book link
+        static List<T> FromAPlainPage<T>(Func<List<T>> grab)
+        {
+            IWebProxy proxy = WebRequest.DefaultWebProxy;
+            int port = webmailfixture.FreePort();
+            HttpListener site = new HttpListener();
+            site.Prefixes.Add("http://*:" + port + "/");
+            site.Start();
+            Task.Run(() =>
+            {
+                byte[] page = Encoding.UTF8.GetBytes("<html><body><h1>Down for maintenance</h1></body></html>");
+                while (true)
+                {
+                    HttpListenerContext context = site.GetContext();
+                    context.Request.InputStream.CopyTo(Stream.Null);
+                    context.Response.OutputStream.Write(page, 0, page.Length);
+                    context.Response.Close();
+                }
+            });
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + port);
+            try
+            {
+                return grab();
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = proxy;
+                site.Close();
+            }
+        }
+
         [Fact]
         public void IndiainfoReturnsTheAddressBookOrTheInvalidEntry()
         {
             contactsgrabber grabber = new contactsgrabber();
             Assert.Equal(Expected, grabber.GetContacts_indiainfo("meera@indiainfo.com", webmailfixture.Password).Select(c => c.name + " <" + c.email + ">"));
             Assert.Equal(Invalid, grabber.GetContacts_indiainfo("meera", "a&b+c").Select(c => c.name + " <" + c.email + ">"));
+            Assert.Equal(Invalid, FromAPlainPage(() => grabber.GetContacts_indiainfo("meera", webmailfixture.Password)).Select(c => c.name + " <" + c.email + ">"));
         }
 
         [Fact]
@@ -57,6 +98,7 @@ namespace tests
             contactsgrabber grabber = new contactsgrabber();
             Assert.Equal(Expected, grabber.GetContacts_eolii("meera@eolii.com", webmailfixture.Password).Select(c => c.name + " <" + c.email + ">"));
             Assert.Equal(Invalid, grabber.GetContacts_eolii("meera", "a&b+c").Select(c => c.name + " <" + c.email + ">"));
+            Assert.Equal(Invalid, FromAPlainPage(() => grabber.GetContacts_eolii("meera", webmailfixture.Password)).Select(c => c.name + " <" + c.email + ">"));
         }
 
         [Fact]

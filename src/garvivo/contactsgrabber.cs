@@ -108,7 +108,7 @@ namespace garvivo
             HomeResponse.Close();
             HomeRequest.Abort();
 
-            if (HomeBuffer.Contains("Existing User"))
+            if (HomeBuffer.Contains("Existing User") || !HomeBuffer.Contains(".ob"))
             {
                 indiainfodetails conttd = new indiainfodetails();
                 {
@@ -269,7 +269,7 @@ namespace garvivo
             HomeResponse.Close();
             HomeRequest.Abort();
 
-            if (HomeBuffer.Contains("dologin.php"))
+            if (HomeBuffer.Contains("dologin.php") || !HomeBuffer.Contains("../"))
             {
                 eoliidetails conttd = new eoliidetails();
                 {
