@@ -36,7 +36,7 @@ namespace garvivo
             MainRequest.Method = helper.Get;
             MainRequest.KeepAlive = true;
             MainRequest.AllowAutoRedirect = true;
-            MainRequest.UseDefaultCredentials = true;
+            MainRequest.UseDefaultCredentials = false;
             MainRequest.CookieContainer = new CookieContainer();
             MainRequest.UserAgent = helper.UserAgent;
             HttpWebResponse MainResponse = (HttpWebResponse)MainRequest.GetResponse();
@@ -72,7 +72,7 @@ namespace garvivo
             HomeRequest.KeepAlive = true;
             HomeRequest.Method = helper.Post;
             HomeRequest.AllowAutoRedirect = true;
-            HomeRequest.UseDefaultCredentials = true;
+            HomeRequest.UseDefaultCredentials = false;
             HomeRequest.Referer = "http://mail.indiainfo.com/scripts/common/index.main?signin=1&lang=us";
             HomeRequest.UserAgent = "\tMozilla/5.0 (Windows; U; Windows NT 5.1; en-US; rv:1.9.2.7) Gecko/20100713 Firefox/3.6.7 ( .NET CLR 3.5.30729)";
             HomeRequest.ContentType = helper.ContentTypeUrlEncoded;
@@ -131,7 +131,7 @@ namespace garvivo
             BackRequest.KeepAlive = true;
             BackRequest.Method = helper.Post;
             BackRequest.AllowAutoRedirect = true;
-            BackRequest.UseDefaultCredentials = true;
+            BackRequest.UseDefaultCredentials = false;
             BackRequest.Referer = url;
             BackRequest.UserAgent = "\tMozilla/5.0 (Windows; U; Windows NT 5.1; en-US; rv:1.9.2.7) Gecko/20100713 Firefox/3.6.7 ( .NET CLR 3.5.30729)";
             BackRequest.ContentType = helper.ContentTypeUrlEncoded;
@@ -198,7 +198,7 @@ namespace garvivo
             MainRequest.Method = helper.Get;
             MainRequest.KeepAlive = true;
             MainRequest.AllowAutoRedirect = true;
-            MainRequest.UseDefaultCredentials = true;
+            MainRequest.UseDefaultCredentials = false;
             MainRequest.CookieContainer = new CookieContainer();
             MainRequest.UserAgent = helper.UserAgent;
             HttpWebResponse MainResponse = (HttpWebResponse)MainRequest.GetResponse();
@@ -233,7 +233,7 @@ namespace garvivo
             HomeRequest.KeepAlive = true;
             HomeRequest.Method = helper.Post;
             HomeRequest.AllowAutoRedirect = true;
-            HomeRequest.UseDefaultCredentials = true;
+            HomeRequest.UseDefaultCredentials = false;
             HomeRequest.Referer = "http://mail.eolii.com/";
             HomeRequest.UserAgent = helper.UserAgent;
             HomeRequest.ContentType = helper.ContentTypeUrlEncoded;
@@ -295,7 +295,7 @@ namespace garvivo
             CsvRequest.KeepAlive = true;
             CsvRequest.Method = helper.Get;
             CsvRequest.AllowAutoRedirect = true;
-            CsvRequest.UseDefaultCredentials = true;
+            CsvRequest.UseDefaultCredentials = false;
             CsvRequest.Accept = helper.AcceptAll;
             CsvRequest.UserAgent = helper.UserAgent;
             CsvRequest.CookieContainer = new CookieContainer();
@@ -326,7 +326,7 @@ namespace garvivo
             SortKeyRequest.KeepAlive = true;
             SortKeyRequest.Method = helper.Post;
             SortKeyRequest.AllowAutoRedirect = true;
-            SortKeyRequest.UseDefaultCredentials = true;
+            SortKeyRequest.UseDefaultCredentials = false;
             SortKeyRequest.Referer = "http://mail.eolii.com/home/addressbook.php?csvview=1";
             SortKeyRequest.UserAgent = helper.UserAgent;
             SortKeyRequest.ContentType = helper.ContentTypeUrlEncoded;
