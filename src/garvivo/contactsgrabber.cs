@@ -60,7 +60,7 @@ namespace garvivo
 
             string MainPageUrl = helper.GetRegExParsedValue2("<form.*?id=\"gaia_loginform\".*?action=\"(?<RetVal>.*?)\".*?>", MainBuffer);
 
-            string FormAction = "show_frame=Enter&action=login&login=" + strUserName + "@indiainfo.com&login1=" + strUserName + "&domains=indiainfo.com&password=" + Uri.EscapeDataString(strPassword ?? "") + "&mail_language=us";
+            string FormAction = "show_frame=Enter&action=login&login=" + Uri.EscapeDataString(strUserName) + "@indiainfo.com&login1=" + Uri.EscapeDataString(strUserName) + "&domains=indiainfo.com&password=" + Uri.EscapeDataString(strPassword ?? "") + "&mail_language=us";
 
             //Log in with Credentials  ================================================================================================
 
@@ -126,7 +126,7 @@ namespace garvivo
             string url = HomeBuffer.Substring(indexAOLwsb, lastOflinkh - (indexAOLwsb));
             url = "http://mymail.indiainfo.com/scripts/addr/external.cgi?" + url + "&gab=1";
 
-            string FormPostData1 = "showexport=showexport&action=export&login=" + strUserName + ":indiainfo.com&format=csv";
+            string FormPostData1 = "showexport=showexport&action=export&login=" + Uri.EscapeDataString(strUserName) + ":indiainfo.com&format=csv";
             HttpWebRequest BackRequest = (HttpWebRequest)WebRequest.Create(url);
             BackRequest.KeepAlive = true;
             BackRequest.Method = helper.Post;
@@ -222,7 +222,7 @@ namespace garvivo
 
             string MainPageUrl = helper.GetRegExParsedValue2("<form.*?id=\"gaia_loginform\".*?action=\"(?<RetVal>.*?)\".*?>", MainBuffer);
 
-            string FormAction = "did=1&skin=1&skin1=1&skin2=&login_id=" + strUserName + "&login_pwd=" + Uri.EscapeDataString(strPassword ?? "") + "&submit.x=30&submit.y=1";
+            string FormAction = "did=1&skin=1&skin1=1&skin2=&login_id=" + Uri.EscapeDataString(strUserName) + "&login_pwd=" + Uri.EscapeDataString(strPassword ?? "") + "&submit.x=30&submit.y=1";
 
             //Log in with Credentials  ================================================================================================
 
