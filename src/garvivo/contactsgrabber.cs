@@ -27,7 +27,7 @@ namespace garvivo
             {
                 string[] split_username;
                 split_username = strUserName.Split('@');
-                strUserName = split_username[0].ToString();
+                strUserName = split_username[0];
             }
 
             string MainUrl = "http://mail.indiainfo.com";
@@ -121,9 +121,9 @@ namespace garvivo
 
 
 
-            int indexAOLwsb = HomeBuffer.IndexOf(".ob");
-            int lastOflinkh = HomeBuffer.IndexOf("\"", indexAOLwsb);
-            string url = HomeBuffer.Substring(indexAOLwsb, lastOflinkh - (indexAOLwsb));
+            int linkStart = HomeBuffer.IndexOf(".ob");
+            int linkEnd = HomeBuffer.IndexOf("\"", linkStart);
+            string url = HomeBuffer.Substring(linkStart, linkEnd - linkStart);
             url = "http://mymail.indiainfo.com/scripts/addr/external.cgi?" + url + "&gab=1";
 
             string FormPostData1 = "showexport=showexport&action=export&login=" + Uri.EscapeDataString(strUserName) + ":indiainfo.com&format=csv";
@@ -189,7 +189,7 @@ namespace garvivo
             {
                 string[] split_username;
                 split_username = strUserName.Split('@');
-                strUserName = split_username[0].ToString();
+                strUserName = split_username[0];
             }
 
             string MainUrl = "http://mail.eolii.com/";
@@ -282,9 +282,9 @@ namespace garvivo
 
 
 
-            int indexAOLwsb = HomeBuffer.IndexOf("../");
-            int lastOflinkh = HomeBuffer.IndexOf("\"", indexAOLwsb);
-            string url = HomeBuffer.Substring(indexAOLwsb + 2, (lastOflinkh) - (indexAOLwsb + 2));
+            int linkStart = HomeBuffer.IndexOf("../");
+            int linkEnd = HomeBuffer.IndexOf("\"", linkStart);
+            string url = HomeBuffer.Substring(linkStart + 2, linkEnd - (linkStart + 2));
 
             url = "http://mail.eolii.com" + url;
 
