@@ -352,10 +352,10 @@ namespace garvivo
             SortKeyResponse1.Cookies = SortKeyRequest.CookieContainer.GetCookies(SortKeyRequest.RequestUri);
 
             //get stream from response
-            StreamReader SortKeyWriter = new StreamReader(SortKeyResponse1.GetResponseStream());
+            StreamReader SortKeyStreamReader = new StreamReader(SortKeyResponse1.GetResponseStream());
 
-            String SortKeyBuffer1 = SortKeyWriter.ReadToEnd();
-            SortKeyWriter.Close();
+            String SortKeyBuffer1 = SortKeyStreamReader.ReadToEnd();
+            SortKeyStreamReader.Close();
 
             CookieCollection SortKeyCookies1 = new CookieCollection();
             SortKeyCookies1.Add(SortKeyResponse1.Cookies);
