@@ -60,12 +60,9 @@ namespace garvivo
 
             string MainPageUrl = helper.GetRegExParsedValue2("<form.*?id=\"gaia_loginform\".*?action=\"(?<RetVal>.*?)\".*?>", MainBuffer);
 
-            string FormAction = "show_frame=Enter&action=login&login=" + Uri.EscapeDataString(strUserName) + "@indiainfo.com&login1=" + Uri.EscapeDataString(strUserName) + "&domains=indiainfo.com&password=" + Uri.EscapeDataString(strPassword ?? "") + "&mail_language=us";
+            string FormPostData = "show_frame=Enter&action=login&login=" + Uri.EscapeDataString(strUserName) + "@indiainfo.com&login1=" + Uri.EscapeDataString(strUserName) + "&domains=indiainfo.com&password=" + Uri.EscapeDataString(strPassword ?? "") + "&mail_language=us";
 
             //Log in with Credentials  ================================================================================================
-
-            string HomeUrl = MainPageUrl;
-            string FormPostData = FormAction;
 
             HttpWebRequest HomeRequest = (HttpWebRequest)WebRequest.Create("http://mail.indiainfo.com/scripts/common/proxy.main");
 
@@ -222,12 +219,11 @@ namespace garvivo
 
             string MainPageUrl = helper.GetRegExParsedValue2("<form.*?id=\"gaia_loginform\".*?action=\"(?<RetVal>.*?)\".*?>", MainBuffer);
 
-            string FormAction = "did=1&skin=1&skin1=1&skin2=&login_id=" + Uri.EscapeDataString(strUserName) + "&login_pwd=" + Uri.EscapeDataString(strPassword ?? "") + "&submit.x=30&submit.y=1";
+            string FormPostData = "did=1&skin=1&skin1=1&skin2=&login_id=" + Uri.EscapeDataString(strUserName) + "&login_pwd=" + Uri.EscapeDataString(strPassword ?? "") + "&submit.x=30&submit.y=1";
 
             //Log in with Credentials  ================================================================================================
 
             string HomeUrl = "http://mail.eolii.com/home/dologin.php";
-            string FormPostData = FormAction;
 
             HttpWebRequest HomeRequest = (HttpWebRequest)WebRequest.Create(HomeUrl);
             HomeRequest.KeepAlive = true;
@@ -289,9 +285,8 @@ namespace garvivo
             url = "http://mail.eolii.com" + url;
 
 
-            string UrlForCsv = url;
             //Grab csv
-            HttpWebRequest CsvRequest = (HttpWebRequest)WebRequest.Create(UrlForCsv);
+            HttpWebRequest CsvRequest = (HttpWebRequest)WebRequest.Create(url);
             CsvRequest.KeepAlive = true;
             CsvRequest.Method = helper.Get;
             CsvRequest.AllowAutoRedirect = true;
